@@ -1,0 +1,14 @@
+using System;
+using PetriNetBase.PNException;
+
+namespace PetriNetBase.PNException
+{
+    /// <summary>
+    /// Adds nothing to the base. The type alone marks the category.
+    /// </summary>
+    public class PNInvalidArgumentException : PetriNetException
+    {
+        public PNInvalidArgumentException(Int32 errorCode, String errorMsg)
+            : base(errorCode, errorMsg) { }
+    }
+}
