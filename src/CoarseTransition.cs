@@ -33,6 +33,18 @@ using System.Xml;
 			this.attachedNet = attachedNet;
         }
 
+		/// <summary>
+		/// The copy gets a new empty subnet of its own in the given net, since Name and Kill act
+		/// on the attached subnet.
+		/// </summary>
+		public override Element Clone(PetriNet containingNet)
+		{
+			CoarseTransition newTransition = new CoarseTransition(containingNet, containingNet.AddSubnet());
+			newTransition.Coordinate = this.Coordinate;
+			newTransition.CopyAttributesFromOtherNode(this);
+			return newTransition;
+		}
+
 		#region Properties
 		public PetriNet AttachedNet { get { return attachedNet; } }
         /// <summary>

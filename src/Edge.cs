@@ -5,7 +5,6 @@ using System.Drawing;           /* References: System.Drawing.dll */
 using System.Drawing.Drawing2D;
 using System.Xml;               /* Reference: System.Xml.dll */
 using System.Windows.Forms;
-using PetriNetBase.XmlHelpers;
 using System.ComponentModel;
 
 namespace PetriNetBase
@@ -160,7 +159,8 @@ namespace PetriNetBase
             return new Edge(containingNet)
             {
                 FillColor = this.FillColor,
-                Points = this.Points,
+                Weight = this.Weight,
+                Points = new List<Point>(this.Points),
                 inhibitor = this.Inhibitor
             };
         }

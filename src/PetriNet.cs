@@ -246,9 +246,8 @@ namespace PetriNetBase
                 }
 
                 // For example, with the largest id "id12" and the counter at 5, the counter
-                // becomes 13. If the maximum equals the counter it is left unchanged, since the
-                // counter is already one past it.
-                if (maxId > nextId)
+                // becomes 13; with "id4" and the counter at 4 it becomes 5.
+                if (maxId >= nextId)
                     this.nextId = maxId + 1;
 
                 foreach (PetriNet pnet in this.Subnets)
@@ -805,7 +804,7 @@ namespace PetriNetBase
             // search for the highmost reference
             while (parentPlace is ReferencePlace) 
             {
-                parentPlace = (parentPlace as ReferencePlace).ReferenceParent;
+                parentPlace = (Place)(parentPlace as ReferencePlace).ReferenceParent;
             }
 
             // The new reference always points at the topmost real place, never at another
@@ -1508,8 +1507,7 @@ namespace PetriNetBase
 
         public void WritePNML(XmlWriter writer)
         {
-            // The root writes its settings and declarations and then returns; it writes none of
-            // its elements or subnets here.
+            // The root writes its settings and declarations before its elements and subnets.
             if (this.Parent == null)
             {
                 // The toolspecific block is written only when at least one setting is present, so
@@ -1591,7 +1589,6 @@ namespace PetriNetBase
                     writer.WriteEndElement();
                     writer.WriteEndElement();
                 }
-                return;
             }
             else // If this is the Subnet
             {

@@ -303,7 +303,7 @@ namespace PetriNetBase
         /// </summary>
         private void DrawTokens(GraphicsAdapter g, Color color, AppMode appMode)
         {
-            int tokenCount = appMode==AppMode.Design ? initialTokenCount : this.tokenCount; 
+            int tokenCount = appMode==AppMode.DesignMode ? initialTokenCount : this.tokenCount; 
             switch (tokenCount)
             {
                 case 0:
@@ -335,7 +335,7 @@ namespace PetriNetBase
                     StringFormat stringFormat = new StringFormat();
                     stringFormat.Alignment = StringAlignment.Center;
                     stringFormat.LineAlignment = StringAlignment.Center;
-                    int tokenCount_ = appMode == AppMode.Design ? initialTokenCount : this.tokenCount;
+                    int tokenCount_ = appMode == AppMode.DesignMode ? initialTokenCount : this.tokenCount;
                     g.DrawString(tokenCount_.ToString(), font, brush, rect, stringFormat);
                     brush.Dispose();
                     break;

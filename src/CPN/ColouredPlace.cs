@@ -306,7 +306,7 @@ namespace PetriNetBase.CPN
         {
             // The editor shows the initial marking and every other mode shows the current marking.
             // One to four tokens are drawn as dots, and five or more as a number.
-            int tokenCount = (appMode == AppMode.Editor ? initialTokens.ElementCount : tokens.ElementCount);
+            int tokenCount = (appMode == AppMode.DesignMode ? initialTokens.ElementCount : tokens.ElementCount);
             switch (tokenCount)
             {
                 case 0:
@@ -534,7 +534,12 @@ namespace PetriNetBase.CPN
 
         public override Element Clone(PetriNet containingNet)
         {
-            throw new NotImplementedException();
+            ColouredPlace newPlace = new ColouredPlace(containingNet);
+            newPlace.Coordinate = this.Coordinate;
+            newPlace.CopyAttributesFromOtherNode(this);
+            newPlace.TokenType = this.TokenType;
+            newPlace.InitialTokens = this.InitialTokens.MakeCopy();
+            return newPlace;
         }
 
         public override void Reset()

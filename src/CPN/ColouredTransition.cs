@@ -562,11 +562,11 @@ namespace PetriNetBase.CPN
                 {
                     pbg.SetBindendTokensToVariables();
 
-                    // A full binding is recorded only if the guard reports Possible and its tokens
-                    // can be locked in the input places.
+                    // A full binding is recorded only if the guard is satisfied and its tokens can
+                    // be locked in the input places.
                     if (pbg.IsFullyDefined)
                     {
-                        if (this.guardConstraint.Eval() == Constraint.ConstraintSatisfaction.Possible)
+                        if (this.guardConstraint.Eval() == Constraint.ConstraintSatisfaction.Satisfied)
                         {
                             if (IsCurrentBindingLockable())
                             {
@@ -825,6 +825,24 @@ namespace PetriNetBase.CPN
             {
                 return "Coloured transition";
             }
+        }
+
+        /// <summary>
+        /// Priority is set before Distrib, so a timed copy ends with priority -1 as the original.
+        /// </summary>
+        public override Element Clone(PetriNet containingNet)
+        {
+            return new ColouredTransition(containingNet)
+            {
+                Name = this.Name,
+                Coordinate = this.Coordinate,
+                Orientation = this.Orientation,
+                FillColor = this.FillColor,
+                BorderColor = this.BorderColor,
+                Priority = this.Priority,
+                Distrib = this.Distrib == null ? null : this.Distrib.Copy(),
+                Guard = this.Guard
+            };
         }
 
 

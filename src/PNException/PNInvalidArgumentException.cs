@@ -10,5 +10,10 @@ namespace PetriNetBase.PNException
     {
         public PNInvalidArgumentException(Int32 errorCode, String errorMsg)
             : base(errorCode, errorMsg) { }
+
+        public enum Reasons
+        {
+            CPNConstraintInvalid = 3002
+        }
     }
 }

@@ -10,5 +10,10 @@ namespace PetriNetBase.PNException
     {
         public PNSyntaxErrorException(Int32 errorCode, String errorMsg)
             : base(errorCode, errorMsg) { }
+
+        public enum Reasons
+        {
+            ArcInscriptionSyntaxError = 3001
+        }
     }
 }

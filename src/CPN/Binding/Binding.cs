@@ -554,7 +554,7 @@ namespace PetriNetBase.CPN.Binding {
                 string[] tokensParts = tokenStrToParse.Split(multiplicitySeparator, 2);
                 if (tokensParts.Length < 2) {
                     if (tokensParts[0].Trim().Equals("all", StringComparison.InvariantCultureIgnoreCase)) {
-                        List<ColouredDescartesToken> singleTokens = tokenType.GetFullDomain();
+                        List<ColouredDescartesToken> singleTokens = tokenType.GetFullDomain().ToList();
                         foreach (ColouredDescartesToken t in singleTokens) {
                             multiSet.AddElement(t);
                         }
