@@ -51,6 +51,7 @@ namespace PetriNetBase {
             // nudCapacity
             // 
             this.nudCapacity.Location = new System.Drawing.Point(64, 40);
+            this.nudCapacity.Maximum = Int32.MaxValue;
             this.nudCapacity.Name = "nudCapacity";
             this.nudCapacity.Size = new System.Drawing.Size(48, 20);
             this.nudCapacity.TabIndex = 1;

@@ -97,6 +97,8 @@ namespace PetriNetBase
 
         private void cbDistributions_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // Mono raises no TextChanged when an item is chosen, so the boxes are set up here too.
+            this.cbDistributions_TextChanged(sender, e);
         }
 
         private void bOKEnabledRefresh()

@@ -201,13 +201,15 @@ namespace PetriNetBase
         {
             // MS made the gridView internal to the PropertyGrid instead of protected.
             // As such, we have to obtain it via reflection when the Load event fires.
-            object gridView = typeof(System.Windows.Forms.PropertyGrid).InvokeMember("gridView",
-                                                                                       BindingFlags.Instance |
-                                                                                       BindingFlags.NonPublic |
-                                                                                       BindingFlags.GetField, null, pgPointPropertyGrid, null);
-            // Once we have it, shrink the first column
-            gridView.GetType().InvokeMember("MoveSplitterTo",
-                BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.InvokeMethod, null, gridView, new object[] { 75 });
+            // Mono names the field otherwise; there the splitter stays where it is.
+            FieldInfo gridViewField = typeof(System.Windows.Forms.PropertyGrid).GetField("gridView", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (gridViewField != null)
+            {
+                object gridView = gridViewField.GetValue(pgPointPropertyGrid);
+                // Once we have it, shrink the first column
+                gridView.GetType().InvokeMember("MoveSplitterTo",
+                    BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.InvokeMethod, null, gridView, new object[] { 75 });
+            }
 
             // If the user is editing a null list, then we build an empty one
             // To start off with.            
