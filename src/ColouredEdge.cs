@@ -78,7 +78,7 @@ namespace PetriNetBase
             List<PresenceConstraint> constraints = new List<PresenceConstraint>();
             foreach (MultiValue value in ArcExpressionValues)
             {
-                constraints.Add(new PresenceConstraint(value, (ColouredPlace)RealSource));
+                constraints.Add(new PresenceConstraint(value, PlaceEnd));
             }
             return constraints;
         }

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Xml;
 using PetriNetBase.CPN;
@@ -100,6 +101,22 @@ namespace PetriNetBase.Tests
             Assert.True(currentTokens > 0 && initialTokens > currentTokens);
             Assert.Equal(0, CountPixels(net, AppMode.DesignMode, transitionArea, Color.Red));
             Assert.True(CountPixels(net, AppMode.TokenGameSimulationMode, transitionArea, Color.Red) > 20);
+
+            string file = Path.GetTempFileName();
+            try
+            {
+                using (SVGGraphicsAdapter svg = new SVGGraphicsAdapter(file))
+                {
+                    net.Draw(svg, AppMode.DesignMode);
+                }
+                string drawing = File.ReadAllText(file);
+                Assert.Contains(">[x,n]<", drawing);
+                Assert.Contains(">succ x<", drawing);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]
