@@ -158,23 +158,20 @@ namespace PetriNetBase
                 return value;
             }
 
+            // Otherwise a number of the colour set's range, or one of its value names.
             int number;
-            bool isNumber = Int32.TryParse(text, out number);
-            if (!isNumber || number < type.MinValue || number > type.MaxValue)
+            bool inRange = Int32.TryParse(text, out number) && number >= type.MinValue && number <= type.MaxValue;
+            try
             {
-                // Names are resolved through the type's value names; an unknown name is an error.
-                try
-                {
-                    SingleValue constant = Parser.FindConstantValue(text, type);
-                    if (constant.Token.ValueString == text)
-                        return constant;
-                }
-                catch (PetriNetException)
-                {
-                }
-                throw SyntaxError(expression, text + " is neither a variable nor a value of " + type.LongName);
+                SingleValue constant = Parser.FindConstantValue(text, type);
+                if (inRange || constant.Token.ValueString == text)
+                    return constant;
             }
-            return Parser.FindConstantValue(text, type);
+            catch (PetriNetException)
+            {
+                // A colour set without value names has no name to find.
+            }
+            throw SyntaxError(expression, text + " is neither a variable nor a value of " + type.LongName);
         }
 
         private static PNSyntaxErrorException SyntaxError(string expression, string reason)
