@@ -1,11 +1,11 @@
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Xml;
 using PetriNetBase.CPN;
 using PetriNetBase.CPN.Binding;
 using Xunit;
 using static PetriNetBase.Tests.ColouredNetTests;
+using static PetriNetBase.Tests.DrawingTests;
 
 namespace PetriNetBase.Tests
 {
@@ -68,21 +68,6 @@ namespace PetriNetBase.Tests
             Assert.Equal("1`green", Parser.TokensToString(targetRead.Tokens));
         }
 
-        private static int CountPixels(PetriNet net, AppMode mode, Rectangle area, Color color)
-        {
-            using (Bitmap bitmap = new Bitmap(220, 100))
-            {
-                using (Graphics graphics = Graphics.FromImage(bitmap))
-                {
-                    graphics.Clear(Color.White);
-                    net.Draw(new ScreenGraphicsAdapter(graphics), mode);
-                }
-                return Enumerable.Range(area.Left, area.Width)
-                    .SelectMany(x => Enumerable.Range(area.Top, area.Height).Select(y => bitmap.GetPixel(x, y)))
-                    .Count(pixel => pixel.ToArgb() == color.ToArgb());
-            }
-        }
-
         [Fact]
         public void ColouredNetIsDrawnInBothModes()
         {
@@ -102,21 +87,9 @@ namespace PetriNetBase.Tests
             Assert.Equal(0, CountPixels(net, AppMode.DesignMode, transitionArea, Color.Red));
             Assert.True(CountPixels(net, AppMode.TokenGameSimulationMode, transitionArea, Color.Red) > 20);
 
-            string file = Path.GetTempFileName();
-            try
-            {
-                using (SVGGraphicsAdapter svg = new SVGGraphicsAdapter(file))
-                {
-                    net.Draw(svg, AppMode.DesignMode);
-                }
-                string drawing = File.ReadAllText(file);
-                Assert.Contains(">[x,n]<", drawing);
-                Assert.Contains(">succ x<", drawing);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            string[] texts = DrawSvgTexts(net);
+            Assert.Contains("[x,n]", texts);
+            Assert.Contains("succ x", texts);
         }
 
         [Fact]

@@ -19,21 +19,20 @@ namespace PetriNetBase.Tests
             return net;
         }
 
-        private static int CountPixels(PetriNet net, AppMode mode, Color color)
+        private static readonly Rectangle Everywhere = new Rectangle(0, 0, 220, 100);
+
+        internal static int CountPixels(PetriNet net, AppMode mode, Rectangle area, Color color)
         {
-            using (Bitmap bitmap = new Bitmap(200, 100))
+            using (Bitmap bitmap = new Bitmap(220, 100))
             {
                 using (Graphics graphics = Graphics.FromImage(bitmap))
                 {
                     graphics.Clear(Color.White);
                     net.Draw(new ScreenGraphicsAdapter(graphics), mode);
                 }
-                int count = 0;
-                for (int x = 0; x < bitmap.Width; x++)
-                    for (int y = 0; y < bitmap.Height; y++)
-                        if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb())
-                            count++;
-                return count;
+                return Enumerable.Range(area.Left, area.Width)
+                    .SelectMany(x => Enumerable.Range(area.Top, area.Height).Select(y => bitmap.GetPixel(x, y)))
+                    .Count(pixel => pixel.ToArgb() == color.ToArgb());
             }
         }
 
@@ -42,17 +41,17 @@ namespace PetriNetBase.Tests
         {
             PetriNet net = EnabledNet();
 
-            Assert.True(CountPixels(net, AppMode.DesignMode, Color.Black) > 50);
-            Assert.Equal(0, CountPixels(net, AppMode.DesignMode, Color.Red));
-            Assert.True(CountPixels(net, AppMode.TokenGameSimulationMode, Color.Red) > 20);
+            Assert.True(CountPixels(net, AppMode.DesignMode, Everywhere, Color.Black) > 50);
+            Assert.Equal(0, CountPixels(net, AppMode.DesignMode, Everywhere, Color.Red));
+            Assert.True(CountPixels(net, AppMode.TokenGameSimulationMode, Everywhere, Color.Red) > 20);
         }
 
-        [Fact]
-        public void SvgExportIsWellFormedAndHoldsTheNames()
+        /// <summary>
+        /// Draws the net in design mode into an SVG file and gives the texts drawn.
+        /// </summary>
+        internal static string[] DrawSvgTexts(PetriNet net)
         {
-            PetriNet net = EnabledNet();
             string file = Path.GetTempFileName();
-            VisualizeSettings.ShowNames = true;
             try
             {
                 using (SVGGraphicsAdapter svg = new SVGGraphicsAdapter(file))
@@ -61,7 +60,22 @@ namespace PetriNetBase.Tests
                 }
                 XDocument document = XDocument.Load(file);
                 Assert.Equal("svg", document.Root.Name.LocalName);
-                string[] texts = document.Descendants().Where(e => e.Name.LocalName == "text").Select(e => e.Value).ToArray();
+                return document.Descendants().Where(e => e.Name.LocalName == "text").Select(e => e.Value).ToArray();
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SvgExportIsWellFormedAndHoldsTheNames()
+        {
+            PetriNet net = EnabledNet();
+            VisualizeSettings.ShowNames = true;
+            try
+            {
+                string[] texts = DrawSvgTexts(net);
                 Assert.Contains("Place1", texts);
                 Assert.Contains("Transition1", texts);
                 Assert.Contains("2", texts);
@@ -69,7 +83,6 @@ namespace PetriNetBase.Tests
             finally
             {
                 VisualizeSettings.ShowNames = false;
-                File.Delete(file);
             }
         }
     }
