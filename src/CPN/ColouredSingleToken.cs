@@ -35,15 +35,15 @@ namespace PetriNetBase.CPN
         {
             if (oldInsts.Count == 0)
             {
-                // A new instance goes through the Value setter, which normalises ordered values.
-                // Pooled instances set the field directly and keep the value as given.
+                // Both new and pooled instances go through the Value setter, which normalises
+                // ordered values.
                 return new ColouredSingleToken(type, value);
             }
             else
             {
                 ColouredSingleToken newInst = oldInsts.Pop();
                 newInst.type = type;
-                newInst.value = value;
+                newInst.Value = value;
                 return newInst;
             }
         }
@@ -54,9 +54,9 @@ namespace PetriNetBase.CPN
         /// <param name="instance"></param>
         private static void PushInstance(ColouredSingleToken instance)
         {
-            // The check is less-than-or-equal, so the pool can reach StackMaxSize + 1 instances. A
-            // pooled instance has a null type and value -1 until it is reused.
-            if (oldInsts.Count <= StackMaxSize)
+            // The pool holds at most StackMaxSize instances. A pooled instance has a null type and
+            // value -1 until it is reused, so an instance disposed twice goes in only once.
+            if (oldInsts.Count < StackMaxSize && instance.type != null)
             {
                 instance.type = null;
                 instance.value = -1;
@@ -80,9 +80,9 @@ namespace PetriNetBase.CPN
 
         private int RandomValue()
         {
-            // Random.Next excludes its upper bound, so MaxValue is never chosen. With range 0..3
-            // only 0, 1 and 2 are generated.
-            return rand.Next(this.type.MinValue, this.type.MaxValue);
+            // Random.Next excludes its upper bound, so it is given MaxValue + 1 and every value of
+            // the range can be chosen.
+            return rand.Next(this.type.MinValue, this.type.MaxValue + 1);
         }
 
         private static Random rand;
@@ -123,7 +123,6 @@ namespace PetriNetBase.CPN
 
         public void SetValueString(string valstr)
         {
-            // A value string with no matching alias gives 0, the default int, and not an error.
             this.Value = TokenType.GetValueOfValueString(valstr);
         }
 

@@ -85,9 +85,9 @@ namespace PetriNetBase.CPN
         {
             get
             {
-                // Returns -1 when no alias matches. That can be confused with a real value of -1,
-                // and it throws if no alias was ever set.
-                foreach (KeyValuePair<int, string> p in valueAliases)
+                // Returns -1 when no alias matches, also when no alias was ever set. That can be
+                // confused with a real value of -1.
+                foreach (KeyValuePair<int, string> p in valueAliases ?? new Dictionary<int, string>())
                 {
                     if (p.Value == str)
                         return p.Key;
@@ -283,12 +283,17 @@ namespace PetriNetBase.CPN
         {
             try
             {
-                // Values with no matching alias give 0 and not an exception. Only a null alias
-                // dictionary reaches the catch.
-                var result = from x in valueAliases
+                // A value string with no matching alias is read as a number of the range, the way
+                // WritePNML writes an unaliased value. Anything else reaches the catch.
+                var result = from x in valueAliases ?? new Dictionary<int, string>()
                              where x.Value == valstr
                              select x.Key;
-                return result.FirstOrDefault();
+                if (result.Any())
+                    return result.First();
+                int value = int.Parse(valstr);
+                if (value < MinValue || value > MaxValue)
+                    throw new ArgumentOutOfRangeException("valstr");
+                return value;
             }
             catch
             {

@@ -784,7 +784,7 @@ namespace PetriNetBase.CPN
                 return guardExpression;
             }
             // Only changed text is parsed. The text is stored before parsing, so after a failure
-            // Guard holds the failing text and HasError is set.
+            // Guard holds the failing text and HasError is set; a successful parse clears it.
             set
             {
                 bool dirty = guardExpression != value;
@@ -795,6 +795,7 @@ namespace PetriNetBase.CPN
                     try
                     {
                         ParseGuard();
+                        hasError = false;
                     }
                     catch (Exception e)
                     {
@@ -1060,11 +1061,13 @@ namespace PetriNetBase.CPN
 
                     RectangleF rct_cond = new RectangleF(new PointF(ptf_cond.X - 40, ptf_cond.Y), new SizeF(80, 20));
                     
-                    StringFormat strFormat_cond = new StringFormat();
-                    strFormat_cond.Alignment = StringAlignment.Center;
-                    strFormat_cond.LineAlignment = StringAlignment.Near;
+                    using (StringFormat strFormat_cond = new StringFormat())
+                    {
+                        strFormat_cond.Alignment = StringAlignment.Center;
+                        strFormat_cond.LineAlignment = StringAlignment.Near;
 
-                    g.DrawString("[" + Guard+ "]", f_guard, sb_param, rct_cond, strFormat_cond);
+                        g.DrawString("[" + Guard+ "]", f_guard, sb_param, rct_cond, strFormat_cond);
+                    }
                 }
             }
         }

@@ -127,6 +127,46 @@ namespace PetriNetBase.Tests
         }
 
         [Fact]
+        public void GuardSeesTheVariableUnderASuccessorAndRecoversFromAnError()
+        {
+            PetriNet net = DeclaredNet();
+            ColouredPlace source = Place(net, 0, "col", "1`green");
+            ColouredTransition transition = net.AddColouredTransition(new Point(50, 50), TransitionOrientation.Vertical);
+            transition.Guard = "x=0";
+            Arc(net, source, transition, "succ x");
+            net.ResetNet();
+            Assert.Equal(new TransitionNode[] { transition }, net.GetEnabledTransitions());
+
+            Assert.Throws<PNInvalidArgumentException>(() => transition.Guard = "x");
+            Assert.True(transition.HasError);
+            transition.Guard = "x=2";
+            Assert.False(transition.HasError);
+            Assert.Empty(net.GetEnabledTransitions());
+        }
+
+        [Fact]
+        public void TokenValuesStayWithinTheirRange()
+        {
+            PetriNet net = DeclaredNet();
+            ColouredSingleTokenType colour = net.ColouredNetData.GetSingleTokenTypeByShortName("col");
+            ColouredSingleTokenType number = net.ColouredNetData.GetSingleTokenTypeByShortName("num");
+            Assert.Equal(2, number.GetValueOfValueString("2"));
+            Assert.Equal(2, colour.GetValueOfValueString("blue"));
+            Assert.Throws<PNInvalidArgumentException>(() => Place(net, 0, "col", "1`purple"));
+            Assert.Equal("ConstantValue (3)", new ConstantValue(3).ToString());
+            Assert.Contains(3, Enumerable.Range(0, 200).Select(i => new ColouredSingleToken(number).Value));
+
+            ColouredSingleToken disposed = new ColouredSingleToken(number, 1);
+            disposed.Dispose();
+            disposed.Dispose();
+            ColouredSingleToken first = ColouredSingleToken.GetInstance(number, 5);
+            ColouredSingleToken second = ColouredSingleToken.GetInstance(number, 5);
+            Assert.NotSame(first, second);
+            Assert.Equal(new ColouredSingleToken(number, 5), first);
+            Assert.Equal(1, first.Value);
+        }
+
+        [Fact]
         public void ProductArcExpressionsBindEachComponent()
         {
             PetriNet net = DeclaredNet();

@@ -167,12 +167,12 @@ namespace PetriNetBase.CPN.Binding {
                     return null;
                 }
             }
-            // The setter applies Successor to the incoming token before storing it in the inner
-            // value, so the inner value does not receive the token exactly as assigned.
+            // The setter stores the predecessor of the incoming token in the inner value, so the
+            // getter's Successor reads back the token as assigned; null unbinds the inner value.
             set {
                 switch (operation) {
                     case TokenOperations.Successor:
-                        val.Token = value.Successor();
+                        val.Token = value == null ? null : value.Predecessor();
                         break;
                     default:
                         val.Token = value;
@@ -386,11 +386,10 @@ namespace PetriNetBase.CPN.Binding {
             int pos = 0;
             int operLen = 0;
             // Only the first relation character and the character right after it are taken as the
-            // operator. For example "x<=5" gives pos 1 and operLen 2. A relation character at the
-            // end of the string reads past the last character.
+            // operator. For example "x<=5" gives pos 1 and operLen 2.
             for (int i = 0; i < str.Length; i++) {/* find operator position */
                 if (relationSigns.Contains(str[i])) {
-                    if (relationSigns.Contains(str[i + 1])) {
+                    if (i + 1 < str.Length && relationSigns.Contains(str[i + 1])) {
                         operLen = 2;
                     } else {
                         operLen = 1;

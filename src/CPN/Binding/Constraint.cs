@@ -136,8 +136,8 @@ namespace PetriNetBase.CPN.Binding
         {
             get 
             { 
-                // A constant built from an int has no token, so Token and ToString are null for
-                // it. Only IntValue carries the number.
+                // A constant built from an int has no token, so Token is null for it. Only
+                // IntValue carries the number.
                 if (value != null)
                     return value.Value;
                 return intValue;
@@ -146,7 +146,7 @@ namespace PetriNetBase.CPN.Binding
 
         public override string ToString()
         {
-            return "ConstantValue (" + Token.ValueString + ")";
+            return "ConstantValue (" + (Token != null ? Token.ValueString : IntValue.ToString()) + ")";
         }
     }
 
