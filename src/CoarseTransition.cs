@@ -123,6 +123,7 @@ using System.Xml;
                 // The box reaches 15 px from the centre, a 30x30 square, 5 px beyond the outer
                 // square on each side.
                 g.FillRectangle(selectionBrush, Coordinate.X - (halfSizeOuter + 5), Coordinate.Y - (halfSizeOuter + 5), (halfSizeOuter + 5) * 2f, (halfSizeOuter + 5) * 2f);
+                selectionBrush.Dispose();
             }
         }
 
@@ -154,6 +155,10 @@ using System.Xml;
 			StringFormat labelStringFormat=NameStringFormat();
 			
 			g.DrawString(Name, labelFont, labelBrush, labelPosition,labelStringFormat);
+
+			labelStringFormat.Dispose();
+			labelBrush.Dispose();
+			labelFont.Dispose();
         }
 
         public override bool InSelectionArea(Point coord)

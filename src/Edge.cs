@@ -311,9 +311,11 @@ namespace PetriNetBase
             float rotateAngle = (float)(Math.Atan2(linePoint2.Y - linePoint1.Y, linePoint2.X - linePoint1.X) * 180 / Math.PI);
 
             // Transform endpoint
-            Matrix matrix = new Matrix();
-            matrix.RotateAt(rotateAngle, linePoint2);
-            matrix.TransformPoints(tmp);
+            using (Matrix matrix = new Matrix())
+            {
+                matrix.RotateAt(rotateAngle, linePoint2);
+                matrix.TransformPoints(tmp);
+            }
 
             // Draw new transformed endpoint
             g.DrawLines(pen, tmp);
@@ -328,9 +330,11 @@ namespace PetriNetBase
 
             float rotateAngle = (float)(Math.Atan2(linePoint2.Y - linePoint1.Y, linePoint2.X - linePoint1.X) * 180 / Math.PI);
 
-            Matrix matrix = new Matrix();
-            matrix.RotateAt(rotateAngle, linePoint2);
-            matrix.TransformPoints(tmp);
+            using (Matrix matrix = new Matrix())
+            {
+                matrix.RotateAt(rotateAngle, linePoint2);
+                matrix.TransformPoints(tmp);
+            }
 
             p1 = tmp[0];
             g.FillEllipse(brush, p1.X - 4f, p1.Y - 4f, 8, 8);
@@ -419,7 +423,7 @@ namespace PetriNetBase
                             }
                             else
                             {
-                                this.DrawEndCircle(g, pen, new SolidBrush(Color.White), linePoints[i], linePoints[i + 1]);
+                                this.DrawEndCircle(g, pen, Brushes.White, linePoints[i], linePoints[i + 1]);
                             }
                         }
                     }
@@ -436,13 +440,14 @@ namespace PetriNetBase
                     // The weight label sits at the middle of the first segment. Weight 1 is
                     // implicit and gets no label.
                     PointF centerMassage = GeometryHelper.HalfOfSection(linePoints[0], linePoints[1]);
-                    StringFormat stringFormat = new StringFormat();
+                    using (StringFormat stringFormat = new StringFormat())
+                    {
+                        stringFormat.Alignment = StringAlignment.Center;
+                        stringFormat.LineAlignment = StringAlignment.Center;
 
-                    stringFormat.Alignment = StringAlignment.Center;
-                    stringFormat.LineAlignment = StringAlignment.Center;
-
-                    g.FillRectangle(backBrush, centerMassage.X - 9, centerMassage.Y - 5, 18, 10);
-                    g.DrawString(this.Weight.ToString(), font, brush, centerMassage, stringFormat);
+                        g.FillRectangle(backBrush, centerMassage.X - 9, centerMassage.Y - 5, 18, 10);
+                        g.DrawString(this.Weight.ToString(), font, brush, centerMassage, stringFormat);
+                    }
                 }
             }
 

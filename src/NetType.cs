@@ -52,12 +52,13 @@ namespace PetriNetBase
             SetOnNet(pn);
         }
 
+        // These are kept over the whole scan, so priorities are compared across the hierarchy: root
+        // transitions at 2, 2 and a subnet transition at 5 set HasPriority.
+        private int firstPriority = 0;
+        private bool set = false;
+
         private void SetOnNet(PetriNet pn)
         {
-            // These are local to each call, so priorities are compared only within one net: root
-            // transitions at 2, 2 and a subnet transition at 5 leave HasPriority false.
-            int firstPriority = 0;
-            bool set = false;
             foreach (var element in pn.Elements)
             {
                 if (element is Edge)

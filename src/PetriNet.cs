@@ -825,7 +825,7 @@ namespace PetriNetBase
             new_edge = new VisualEdge(this, subnetplace);
             new_edge.PlaceEnd = parentplace;
             new_edge.CoarseTransitionEnd = coarseTransition;
-            new_edge.Direction = VisualEdge.VisualEdgeDirection.dirUnknown;
+            new_edge.Direction = direction;
 
             if (edgePoints != null)
             {

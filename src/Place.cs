@@ -100,12 +100,20 @@ namespace PetriNetBase
         /// <summary>
         /// Capacity is copied first so the counts are checked against the new limit. The
         /// InitialTokenCount setter ends by resetting TokenCount, so the copy finishes with the
-        /// live count equal to the initial marking, not p's live count.
+        /// live count equal to the initial marking, not p's live count. A reference copying its
+        /// own parent takes both counts as they are, since its setters would go to the parent and
+        /// reset the parent's live count.
         /// </summary>
         public void CopyAttributesFromOtherPlace(Place p)
         {
             CopyAttributesFromOtherNode((Node)p);
             Capacity = p.capacity;
+            if (this.ReferenceParent == p)
+            {
+                tokenCount = p.tokenCount;
+                initialTokenCount = p.initialTokenCount;
+                return;
+            }
             TokenCount = p.tokenCount;
             InitialTokenCount = p.initialTokenCount;
         }
@@ -295,6 +303,7 @@ namespace PetriNetBase
             Pen tokenPen = new Pen(tokenBrush, 1);
             g.DrawEllipse(tokenPen, x - 2, y - 2, 4, 4);
             g.FillEllipse(tokenBrush, x - 2, y - 2, 4, 4);
+            tokenPen.Dispose();
             tokenBrush.Dispose();
         }
         /// <summary>
@@ -337,7 +346,9 @@ namespace PetriNetBase
                     stringFormat.LineAlignment = StringAlignment.Center;
                     int tokenCount_ = appMode == AppMode.DesignMode ? initialTokenCount : this.tokenCount;
                     g.DrawString(tokenCount_.ToString(), font, brush, rect, stringFormat);
+                    stringFormat.Dispose();
                     brush.Dispose();
+                    font.Dispose();
                     break;
             }
         }

@@ -84,8 +84,10 @@ namespace PetriNetBase
                         location = new Point(Coordinate.X + 1, Coordinate.Y + 25);
                         break;
                 }
-                StringFormat stringFormat = NameStringFormat();
-                g.DrawString(Name, font, brush, location, stringFormat);
+                using (StringFormat stringFormat = NameStringFormat())
+                {
+                    g.DrawString(Name, font, brush, location, stringFormat);
+                }
             }
         }
 

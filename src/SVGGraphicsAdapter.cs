@@ -229,7 +229,7 @@ namespace PetriNetBase
         {
             writer.WriteStartElement("ellipse");
             // Stroke width is formatted with the current culture, unlike the other writers here.
-            writer.WriteAttributeString("style", String.Format("fill:none;stroke:{0};stroke-width:{1}px", ColorTranslator.ToHtml(pen.Color),pen.Width));
+            writer.WriteAttributeString("style", String.Format("fill:none;stroke:{0};stroke-width:{1}px", ColorTranslator.ToHtml(pen.Color),pen.Width.ToString(culture)));
             writer.WriteAttributeString("cx", (x + width/2).ToString(culture));
             writer.WriteAttributeString("cy", (y + height/2).ToString(culture));
             writer.WriteAttributeString("rx",(width/2).ToString(culture));

@@ -592,11 +592,13 @@ namespace PetriNetBase
                     PointF coord = new Point(Coordinate.X + 1, Coordinate.Y + hw);
                     RectangleF rect = new RectangleF(
                         new PointF(coord.X - 40.0f, coord.Y), new SizeF(80.0f, 20.0f));
-                    StringFormat sf = new StringFormat();
-                    sf.Alignment = StringAlignment.Center;
-                    sf.LineAlignment = StringAlignment.Near;
+                    using (StringFormat sf = new StringFormat())
+                    {
+                        sf.Alignment = StringAlignment.Center;
+                        sf.LineAlignment = StringAlignment.Near;
 
-                    g.DrawString("[" + this.Condition + "]", font, brush, rect, sf);
+                        g.DrawString("[" + this.Condition + "]", font, brush, rect, sf);
+                    }
                 }
             }
         }

@@ -269,8 +269,10 @@ namespace PetriNetBase
                             break;
                     }
 
-                    StringFormat sf = NameStringFormat();
-                    g.DrawString(Name, font, brush, coord, sf);
+                    using (StringFormat sf = NameStringFormat())
+                    {
+                        g.DrawString(Name, font, brush, coord, sf);
+                    }
                 }
             }
         }
@@ -290,10 +292,12 @@ namespace PetriNetBase
                         (VisualizeSettings.ShowNames ? 25 : 10));
                     RectangleF rect = new RectangleF(
                         new PointF(coord.X - 40.0f, coord.Y), new SizeF(80.0f, 20.0f));
-                    StringFormat sf = new StringFormat();
-                    sf.Alignment = StringAlignment.Center;
-                    sf.LineAlignment = StringAlignment.Near;
-                    g.DrawString(Command, font, brush, rect, sf);
+                    using (StringFormat sf = new StringFormat())
+                    {
+                        sf.Alignment = StringAlignment.Center;
+                        sf.LineAlignment = StringAlignment.Near;
+                        g.DrawString(Command, font, brush, rect, sf);
+                    }
                 }
             }
         }

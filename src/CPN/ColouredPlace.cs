@@ -337,12 +337,14 @@ namespace PetriNetBase.CPN
                             // The box is 20 by 20 pixels at an offset of -9, so the count is
                             // centred one pixel right and below the place centre.
                             RectangleF rect = new RectangleF(Coordinate.X -9, Coordinate.Y -9, 20, 20);
-                            StringFormat stFormat = new StringFormat();
-                            stFormat.Alignment = StringAlignment.Center;
-                            stFormat.LineAlignment = StringAlignment.Center;
+                            using (StringFormat stFormat = new StringFormat())
+                            {
+                                stFormat.Alignment = StringAlignment.Center;
+                                stFormat.LineAlignment = StringAlignment.Center;
 
-                            int tokenCountCopy = tokenCount;
-                            g.DrawString(tokenCountCopy.ToString(), font, solidBrush, rect, stFormat);
+                                int tokenCountCopy = tokenCount;
+                                g.DrawString(tokenCountCopy.ToString(), font, solidBrush, rect, stFormat);
+                            }
                         }
                     }
                     break;
@@ -357,13 +359,14 @@ namespace PetriNetBase.CPN
                 {
                     PointF point = (PointF) new Point(Coordinate.X + 12, Coordinate.Y - 12);
 
-                    StringFormat drawFormat = new StringFormat()
+                    using (StringFormat drawFormat = new StringFormat()
                     {
                         Alignment = StringAlignment.Center,
                         LineAlignment = StringAlignment.Far
-                    };
-
-                    g.DrawString(TokenType.ShortName, font, solidBrush, point, drawFormat);
+                    })
+                    {
+                        g.DrawString(TokenType.ShortName, font, solidBrush, point, drawFormat);
+                    }
                 }
             }
         }

@@ -90,6 +90,12 @@ namespace PetriNetBase.Tests
             NetType type = subnet.GetNetType();
             Assert.True(type.HasInhibitorArc && type.HasCapacity && type.HasPriority && type.HasTimedTransition && type.HasHierarchy);
             Assert.False(type.HasColouredNode);
+
+            Transition inner = subnet.Elements.OfType<Transition>().Single();
+            second.Priority = inner.Priority = first.Priority;
+            Assert.False(net.GetNetType().HasPriority);
+            inner.Priority = 5;
+            Assert.True(net.GetNetType().HasPriority);
         }
     }
 }

@@ -107,8 +107,9 @@ namespace PetriNetBase.Tests
             CoarseTransition coarse = net.AddCoarseTransition(new Point(100, 0), subnet);
             ReferencePlace reference;
             VisualEdge visualEdge;
-            Assert.True(net.CreateReferencePlaceInSubnet(shared, coarse, VisualEdge.VisualEdgeDirection.dirUnknown,
+            Assert.True(net.CreateReferencePlaceInSubnet(shared, coarse, VisualEdge.VisualEdgeDirection.dirForward,
                 new List<Point> { new Point(50, 20) }, out reference, out visualEdge));
+            Assert.Equal(VisualEdge.VisualEdgeDirection.dirForward, visualEdge.Direction);
 
             Transition inner = subnet.AddTransition(new Point(50, 0), TransitionOrientation.Vertical);
             Place done = subnet.AddPlace(new Point(100, 0));
