@@ -30,6 +30,7 @@ namespace PetriNetBase {
             // This is read even when the drop-down is dismissed without OK. In that case it is
             // still the value passed in, or unlimited if that was null.
             value = CapEditor.EditorValue;
+            CapEditor.Dispose();
 
             return value;            
         }

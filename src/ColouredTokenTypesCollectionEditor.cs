@@ -26,18 +26,19 @@ namespace PetriNetBase {
             ColouredNetData netData = null;
             try {
                 // A null context, or an instance that is not a PetriNet, throws
-                // NullReferenceException here, and the edit ends with null.
+                // NullReferenceException here, and the edit ends with the value unchanged.
                 netData = (context.Instance as PetriNet).ColouredNetData;
             } catch { 
-                return null;
+                return value;
             }
 
             ColouredTokenTypesCollectionEditorForm frmEditor = new ColouredTokenTypesCollectionEditorForm(netData);
             frmEditor.ShowDialog();
+            frmEditor.Dispose();
 
-            // The form has already changed netData in place, so null is returned whether the
-            // dialog closed with OK or not.
-            return null;
+            // The form has already changed netData in place, so the value is returned unchanged
+            // whether the dialog closed with OK or not.
+            return value;
         }
     }
 
@@ -131,9 +132,11 @@ namespace PetriNetBase {
             if (!DeleteConfirmationMessage(desc.TokenType.LongName)) {
                 return;
             }
-            // The net data is changed only after the user confirms.
+            // The net data is changed only after the user confirms. The lists are refilled, since
+            // the complex types built from the removed type go with it.
             lbSingleTypes.Items.Remove(desc);
             netData.RemoveSingleTokenType(desc.TokenType);
+            FillListBox();
         }
 
         private void DeleteSelectedComplexTokenType() {
@@ -189,6 +192,7 @@ namespace PetriNetBase {
             // net afterwards.
             CPN.FormSingleTokenTypeEditor editor = new CPN.FormSingleTokenTypeEditor(desc.TokenType);
             editor.ShowDialog(this);
+            editor.Dispose();
         }
 
         private void EditSelectedComplexTokenType() {
@@ -198,6 +202,7 @@ namespace PetriNetBase {
             }
             CPN.FormDescartesTokenTypeEditor editor = new CPN.FormDescartesTokenTypeEditor(desc.TokenType, netData.SingleTokenTypes);
             editor.ShowDialog(this);
+            editor.Dispose();
         }
 
         private void btnAddNewSingleType_Click(object sender, EventArgs e) {
@@ -210,6 +215,7 @@ namespace PetriNetBase {
                 lbSingleTypes.Items.Add(new SingleTypeDescriptor(editor.TokenType));
                 lbSingleTypes.Refresh();
             }
+            editor.Dispose();
         }
 
         private void btnAddNewComplexType_Click(object sender, EventArgs e) {
@@ -221,6 +227,7 @@ namespace PetriNetBase {
                 lbComplexTypes.Items.Add(new ComplexTypeDescriptor(editor.TokenType));
                 lbComplexTypes.Refresh();
             }
+            editor.Dispose();
         }
 
 

@@ -23,11 +23,17 @@ namespace PetriNetBase {
             } catch { 
                 return null;
             }
+            // Several selected objects, or one that is not a coloured place, have no tokens to
+            // edit here.
+            if (place == null) {
+                return value;
+            }
 
             ColouredTokensEditorForm frmEditor = new ColouredTokensEditorForm();
             // The place's tokens may only use the complex token types of the net that contains it.
             frmEditor.Initialize(place, place.ContainingNet.ColouredNetData.ComplexTokenTypes);
             frmEditor.ShowDialog();
+            frmEditor.Dispose();
             // The place is notified only when the form reports a change, so closing without edits
             // triggers nothing.
             if (frmEditor.IsModified) {

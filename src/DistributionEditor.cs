@@ -50,6 +50,7 @@ namespace PetriNetBase
             wfes.DropDownControl(fa);
 
             value = fa.EditorValue;
+            fa.Dispose();
 
             return value;
 

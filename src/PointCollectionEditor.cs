@@ -59,6 +59,7 @@ namespace PetriNetBase
 
             // And set the value.
             value = form.EditorValue;
+            form.Dispose();
 
             return value;
         }

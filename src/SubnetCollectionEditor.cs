@@ -35,6 +35,7 @@ namespace PetriNetBase
             edSvc.DropDownControl(t);
             // If OK found no change, this is the same list instance that came in.
             value = t.EditorValue;
+            t.Dispose();
             return value;
         }
     }
@@ -171,7 +172,8 @@ namespace PetriNetBase
 
         /// <summary>
         /// Set before every programmatic Text assignment. The next TextChanged handler clears it
-        /// and returns without writing back, so each assignment needs its own set.
+        /// and returns without writing back, so each assignment needs its own set; it is cleared
+        /// after the assignments as well.
         /// </summary>
         private bool TextChangedByApp;
         private void lbSubnetsListbox_SelectedIndexChanged(object sender, EventArgs e)
@@ -196,6 +198,8 @@ namespace PetriNetBase
                 TextChangedByApp = true;
                 txName.Text = "";
             }
+            // Text equal to what is shown raises no TextChanged, so the flag is cleared here too.
+            TextChangedByApp = false;
         }
 
         private void SubnetCollectionEditorForm_Load(object sender, EventArgs e)

@@ -40,6 +40,7 @@ namespace PetriNetBase
             // picked value once it returns.
             edSvc.DropDownControl(t);
             value = t.EditorValue;
+            t.Dispose();
             return value;
         }
     }

@@ -21,17 +21,18 @@ namespace PetriNetBase {
             ColouredNetData netData = null;
             try {
                 // A null context, or an instance that is not a PetriNet, throws here, and the edit
-                // ends with null.
+                // ends with the value unchanged.
                 netData = (context.Instance as PetriNet).ColouredNetData;
             } catch { 
-                return null;
+                return value;
             }
 
             VariablesEditorForm frmEditor = new VariablesEditorForm(netData);
             frmEditor.ShowDialog();
-            // Variables are changed in netData directly by the form, so there is no new value to
-            // return.
-            return null;
+            frmEditor.Dispose();
+            // Variables are changed in netData directly by the form, so the edited list itself is
+            // returned.
+            return value;
         }
     }
 }

@@ -88,34 +88,37 @@ namespace PetriNetBase
             VariableDescriptor vd = lbVariables.SelectedItem as VariableDescriptor;
             if (vd == null)
                 return;
-            FormVariableEditor fvc = new FormVariableEditor(vd.Variable);
-            fvc.NetData = netData;
-            if (fvc.ShowDialog(this) != DialogResult.OK)
-                return;
-
-            // An edit is applied as remove then add, so the variable can move to another position
-            // in netData.Variables; the list is rebuilt below to match.
-            if (fvc.Variable != null)
+            using (FormVariableEditor fvc = new FormVariableEditor(vd.Variable))
             {
-                netData.RemoveVariable(vd.Variable);
-                netData.AddVariable(fvc.Variable);
+                fvc.NetData = netData;
+                if (fvc.ShowDialog(this) != DialogResult.OK)
+                    return;
 
+                // An edit is applied as remove then add, so the variable can move to another
+                // position in netData.Variables; the list is rebuilt below to match.
+                if (fvc.Variable != null)
+                {
+                    netData.RemoveVariable(vd.Variable);
+                    netData.AddVariable(fvc.Variable);
+
+                }
+                FillListBox();
             }
-            FillListBox();
-
         }
 
         private void btnAddNewType_Click(object sender, EventArgs e)
         {
-            FormVariableEditor fvc = new FormVariableEditor(null);
-            fvc.NetData = netData;
-            if (fvc.ShowDialog(this) == DialogResult.OK)
+            using (FormVariableEditor fvc = new FormVariableEditor(null))
             {
-                netData.AddVariable(fvc.Variable);
-                // Appends one item instead of rebuilding, which keeps the list in netData order
-                // only while AddVariable appends at the end.
-                lbVariables.Items.Add(new VariableDescriptor(fvc.Variable));
-                lbVariables.Refresh();
+                fvc.NetData = netData;
+                if (fvc.ShowDialog(this) == DialogResult.OK)
+                {
+                    netData.AddVariable(fvc.Variable);
+                    // Appends one item instead of rebuilding, which keeps the list in netData
+                    // order only while AddVariable appends at the end.
+                    lbVariables.Items.Add(new VariableDescriptor(fvc.Variable));
+                    lbVariables.Refresh();
+                }
             }
         }
 

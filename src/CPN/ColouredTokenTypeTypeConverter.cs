@@ -26,12 +26,12 @@ namespace PetriNetBase.CPN
 
         private ReadOnlyCollection<ColouredDescartesTokenType> GetTokenTypes(ITypeDescriptorContext context)
         {
-            if (context.Instance is Node)
+            if (context != null && context.Instance is Node)
             {
                 Node n = context.Instance as Node;
                 return n.ContainingNet.ColouredNetData.ComplexTokenTypes;
             }
-            else if (context.Instance is Array)
+            else if (context != null && context.Instance is Array)
             {
                 Array arr = context.Instance as Array;
                 object o = arr.GetValue(0);
@@ -41,8 +41,9 @@ namespace PetriNetBase.CPN
                     return n.ContainingNet.ColouredNetData.ComplexTokenTypes;
                 }
             }
-            // Null when the instance is neither a node nor an array starting with one;
-            // GetStandardValues then throws NotSupportedException.
+            // Null when there is no context or the instance is neither a node nor an array
+            // starting with one; GetStandardValues and ConvertFrom then throw
+            // NotSupportedException.
             return null;
         }
 
@@ -84,9 +85,10 @@ namespace PetriNetBase.CPN
         /// </summary>
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
-            if(value is string)
+            var types = GetTokenTypes(context);
+            if(value is string && types != null)
             {
-                foreach (var item in GetTokenTypes(context))
+                foreach (var item in types)
                 {
                     if(item.LongName == value as string)
                     {

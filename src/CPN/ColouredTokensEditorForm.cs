@@ -189,6 +189,10 @@ namespace PetriNetBase.CPN
                 DialogResult dr = MessageBox.Show("Do you really want to change the token type of the current place? It will remove all tokens from the place!", "Colour set change", MessageBoxButtons.YesNo);
                 if(dr == DialogResult.No)
                 {
+                    // The selector goes back to the place's type without asking again.
+                    initialized = false;
+                    cbTokenType.SelectedItem = place.TokenType;
+                    initialized = true;
                     return;
                 }
             }

@@ -100,7 +100,7 @@ namespace PetriNetBase.Tests
                 Assert.Equal("m : Number", Find<ListBox>(variables, "lbVariables").Items[0].ToString());
                 Click(variables, "btnOK");
             });
-            new EditorHost(net).Edit("Variables");
+            Assert.Same(net.Variables, new EditorHost(net).Edit("Variables"));
 
             Assert.Equal(new[] { "m" }, net.Variables.Select(v => v.Name));
             Assert.Same(number, net.Variables[0].Type);
@@ -133,6 +133,9 @@ namespace PetriNetBase.Tests
             Assert.Equal("1`red++2`blue", place.InitialTokensString);
             place.Reset();
             Assert.Equal(3, place.Tokens.ElementCount);
+
+            EditorHost severalPlaces = new EditorHost(new object[] { place, ColouredNetTests.Place(net, 50, "col", "") });
+            Assert.Equal("1`red", new ColouredTokensOnAPlaceEditor().EditValue(severalPlaces, severalPlaces, "1`red"));
         }
 
         [Fact]
