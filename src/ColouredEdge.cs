@@ -169,7 +169,7 @@ namespace PetriNetBase
             }
             catch (PetriNetException)
             {
-                // A colour set without value names has no name to find.
+                // The text is neither a value name nor a number of the colour set's range.
             }
             throw SyntaxError(expression, text + " is neither a variable nor a value of " + type.LongName);
         }

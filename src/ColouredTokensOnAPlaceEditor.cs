@@ -33,12 +33,12 @@ namespace PetriNetBase {
             // The place's tokens may only use the complex token types of the net that contains it.
             frmEditor.Initialize(place, place.ContainingNet.ColouredNetData.ComplexTokenTypes);
             frmEditor.ShowDialog();
-            frmEditor.Dispose();
             // The place is notified only when the form reports a change, so closing without edits
             // triggers nothing.
             if (frmEditor.IsModified) {
                 place.OnInitialTokensMofification();
             }
+            frmEditor.Dispose();
             // The form edited the place's initial tokens directly, so no new value is returned.
             return null;
         }

@@ -228,7 +228,6 @@ namespace PetriNetBase
         public void DrawEllipse(Pen pen,float x, float y, float width, float height)
         {
             writer.WriteStartElement("ellipse");
-            // Stroke width is formatted with the current culture, unlike the other writers here.
             writer.WriteAttributeString("style", String.Format("fill:none;stroke:{0};stroke-width:{1}px", ColorTranslator.ToHtml(pen.Color),pen.Width.ToString(culture)));
             writer.WriteAttributeString("cx", (x + width/2).ToString(culture));
             writer.WriteAttributeString("cy", (y + height/2).ToString(culture));
