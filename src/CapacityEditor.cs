@@ -18,19 +18,19 @@ namespace PetriNetBase {
                 return value;
             }
 
-            CapacityEditorForm CapEditor = new CapacityEditorForm();
+            CapacityEditorForm form = new CapacityEditorForm();
 
             if (value != null) {
-                CapEditor.EditorValue = (CapacityInt)value;
+                form.EditorValue = (CapacityInt)value;
             }
             // The form closes the drop-down itself when OK is clicked, so it needs the editor
             // service before DropDownControl blocks.
-            CapEditor._wfes = edSvc;
-            edSvc.DropDownControl(CapEditor);
+            form._wfes = edSvc;
+            edSvc.DropDownControl(form);
             // This is read even when the drop-down is dismissed without OK. In that case it is
             // still the value passed in, or unlimited if that was null.
-            value = CapEditor.EditorValue;
-            CapEditor.Dispose();
+            value = form.EditorValue;
+            form.Dispose();
 
             return value;            
         }

@@ -169,15 +169,15 @@ namespace PetriNetBase {
         /// </summary>
         private void FillListBox() {
             lbSingleTypes.Items.Clear();
-            foreach (ColouredSingleTokenType tokenType_ in netData.SingleTokenTypes) {
-                lbSingleTypes.Items.Add(new SingleTypeDescriptor(tokenType_));
+            foreach (ColouredSingleTokenType tokenType in netData.SingleTokenTypes) {
+                lbSingleTypes.Items.Add(new SingleTypeDescriptor(tokenType));
             }
             lbComplexTypes.Items.Clear();
-            foreach (ColouredDescartesTokenType tokenType_ in netData.ComplexTokenTypes) {
+            foreach (ColouredDescartesTokenType tokenType in netData.ComplexTokenTypes) {
                 // Hidden complex types are not listed, so they cannot be edited or removed from
                 // this form.
-                if (!tokenType_.Hidden) {
-                    lbComplexTypes.Items.Add(new ComplexTypeDescriptor(tokenType_));
+                if (!tokenType.Hidden) {
+                    lbComplexTypes.Items.Add(new ComplexTypeDescriptor(tokenType));
                 }
             }
         }
@@ -240,14 +240,14 @@ namespace PetriNetBase {
             SetEditComplexButtonsEnabled(lbComplexTypes.SelectedItem is ComplexTypeDescriptor);
         }
 
-        private void SetEditComplexButtonsEnabled(bool p) {
-            btnEditComplex.Enabled = p;
-            btnDeleteComplex.Enabled = p;
+        private void SetEditComplexButtonsEnabled(bool enabled) {
+            btnEditComplex.Enabled = enabled;
+            btnDeleteComplex.Enabled = enabled;
         }
 
-        private void SetEditSingleButtonsEnabled(bool p) {
-            btnEditSingle.Enabled = p;
-            btnRemoveSingle.Enabled = p;
+        private void SetEditSingleButtonsEnabled(bool enabled) {
+            btnEditSingle.Enabled = enabled;
+            btnRemoveSingle.Enabled = enabled;
         }
 
         private void btnRemoveSingle_Click(object sender, EventArgs e) {

@@ -39,18 +39,18 @@ namespace PetriNetBase
             if (wfes == null)
                 return value;
 
-            DistributionEditorForm fa = new DistributionEditorForm();
+            DistributionEditorForm form = new DistributionEditorForm();
             if (value != null)
             {
-                fa.EditorValue = (Distribution)value;
+                form.EditorValue = (Distribution)value;
             }
-            fa._wfes = wfes;
+            form._wfes = wfes;
             // Returns once the drop-down closes; whatever the form then holds becomes the new
             // value.
-            wfes.DropDownControl(fa);
+            wfes.DropDownControl(form);
 
-            value = fa.EditorValue;
-            fa.Dispose();
+            value = form.EditorValue;
+            form.Dispose();
 
             return value;
 

@@ -117,7 +117,7 @@ namespace PetriNetBase
 
         private void bOK_Click(object sender, EventArgs e)
         {
-            if ((string)this.cbDistributions.Text == NoValue)
+            if (this.cbDistributions.Text == NoValue)
             {
                 // Choosing "---" clears the value instead of building a Distribution.
                 this.EditorValue = null;

@@ -25,22 +25,22 @@ namespace PetriNetBase
             {
                 return value;
             }
-            ReferenceNodeEditorForm t = new ReferenceNodeEditorForm();
-            t.Instance = (Node)context.Instance;
+            ReferenceNodeEditorForm form = new ReferenceNodeEditorForm();
+            form.Instance = (Node)context.Instance;
             if (value != null)
             {
-                t.EditorValue = (Node)value;
+                form.EditorValue = (Node)value;
             }
             else
             {
-                t.EditorValue = null;
+                form.EditorValue = null;
             }
-            t._wfes = edSvc;
+            form._wfes = edSvc;
             // DropDownControl blocks until CloseDropDown is called, so EditorValue holds the
             // picked value once it returns.
-            edSvc.DropDownControl(t);
-            value = t.EditorValue;
-            t.Dispose();
+            edSvc.DropDownControl(form);
+            value = form.EditorValue;
+            form.Dispose();
             return value;
         }
     }

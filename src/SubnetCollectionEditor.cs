@@ -24,18 +24,18 @@ namespace PetriNetBase
             {
                 return value;
             }
-            SubnetCollectionEditorForm t = new SubnetCollectionEditorForm();
-            t.Instance = (PetriNet)context.Instance;
+            SubnetCollectionEditorForm form = new SubnetCollectionEditorForm();
+            form.Instance = (PetriNet)context.Instance;
             if (value != null)
             {
                 // A null value keeps the form's empty list.
-                t.EditorValue = (List<PetriNet>)value;
+                form.EditorValue = (List<PetriNet>)value;
             }
-            t._wfes = edSvc;
-            edSvc.DropDownControl(t);
+            form._wfes = edSvc;
+            edSvc.DropDownControl(form);
             // If OK found no change, this is the same list instance that came in.
-            value = t.EditorValue;
-            t.Dispose();
+            value = form.EditorValue;
+            form.Dispose();
             return value;
         }
     }
@@ -142,7 +142,7 @@ namespace PetriNetBase
         {
             // A change means a different count or a different Name at some position. Reordering
             // two nets with equal names, or editing only ids, is not a change.
-            bool m_Changed = false;
+            bool changed = false;
             // Compare EditorValue with the new list then decide whether it changed(need to be loaded back) or not.
             if (EditorValue.Count == lbSubnetsListbox.Items.Count)
             {
@@ -150,14 +150,14 @@ namespace PetriNetBase
                 {
                     if (EditorValue[i].Name != ((PetriNet)lbSubnetsListbox.Items[i]).Name)
                     {
-                        m_Changed = true;
+                        changed = true;
                         break;
                     }
                 }
             }
             else
-                m_Changed = true;
-            if (m_Changed)
+                changed = true;
+            if (changed)
             {
                 // Builds a fresh list in list-box order.
                 EditorValue = new List<PetriNet>();

@@ -54,7 +54,7 @@ namespace PetriNetBase
             this.lbVariables.Name = "lbVariables";
             this.lbVariables.Size = new System.Drawing.Size(275, 251);
             this.lbVariables.TabIndex = 1;
-            this.lbVariables.SelectedIndexChanged += new System.EventHandler(this.lbTypes_SelectedIndexChanged);
+            this.lbVariables.SelectedIndexChanged += new System.EventHandler(this.lbVariables_SelectedIndexChanged);
             // 
             // lblTitle
             // 
@@ -113,7 +113,7 @@ namespace PetriNetBase
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "VariablesEditorForm";
             this.Text = "Variables";
-            this.Load += new System.EventHandler(this.ColouredTokenTypesCollectionEditorForm_Load);
+            this.Load += new System.EventHandler(this.VariablesEditorForm_Load);
             this.ResumeLayout(false);
 
         }

@@ -66,7 +66,7 @@ namespace PetriNetBase
             }
         }
 
-        private void ColouredTokenTypesCollectionEditorForm_Load(object sender, EventArgs e)
+        private void VariablesEditorForm_Load(object sender, EventArgs e)
         {
             if (EditorValue == null)
                 EditorValue = new List<Variable>();
@@ -88,18 +88,18 @@ namespace PetriNetBase
             VariableDescriptor vd = lbVariables.SelectedItem as VariableDescriptor;
             if (vd == null)
                 return;
-            using (FormVariableEditor fvc = new FormVariableEditor(vd.Variable))
+            using (FormVariableEditor editor = new FormVariableEditor(vd.Variable))
             {
-                fvc.NetData = netData;
-                if (fvc.ShowDialog(this) != DialogResult.OK)
+                editor.NetData = netData;
+                if (editor.ShowDialog(this) != DialogResult.OK)
                     return;
 
                 // An edit is applied as remove then add, so the variable can move to another
                 // position in netData.Variables; the list is rebuilt below to match.
-                if (fvc.Variable != null)
+                if (editor.Variable != null)
                 {
                     netData.RemoveVariable(vd.Variable);
-                    netData.AddVariable(fvc.Variable);
+                    netData.AddVariable(editor.Variable);
 
                 }
                 FillListBox();
@@ -108,29 +108,29 @@ namespace PetriNetBase
 
         private void btnAddNewType_Click(object sender, EventArgs e)
         {
-            using (FormVariableEditor fvc = new FormVariableEditor(null))
+            using (FormVariableEditor editor = new FormVariableEditor(null))
             {
-                fvc.NetData = netData;
-                if (fvc.ShowDialog(this) == DialogResult.OK)
+                editor.NetData = netData;
+                if (editor.ShowDialog(this) == DialogResult.OK)
                 {
-                    netData.AddVariable(fvc.Variable);
+                    netData.AddVariable(editor.Variable);
                     // Appends one item instead of rebuilding, which keeps the list in netData
                     // order only while AddVariable appends at the end.
-                    lbVariables.Items.Add(new VariableDescriptor(fvc.Variable));
+                    lbVariables.Items.Add(new VariableDescriptor(editor.Variable));
                     lbVariables.Refresh();
                 }
             }
         }
 
-        private void lbTypes_SelectedIndexChanged(object sender, EventArgs e)
+        private void lbVariables_SelectedIndexChanged(object sender, EventArgs e)
         {
             SetEditButtonsEnabled(lbVariables.SelectedItem is VariableDescriptor);
         }
 
-        private void SetEditButtonsEnabled(bool p)
+        private void SetEditButtonsEnabled(bool enabled)
         {
-            btnEdit.Enabled = p;
-            btnDeleteSelected.Enabled = p;
+            btnEdit.Enabled = enabled;
+            btnDeleteSelected.Enabled = enabled;
         }
 
 
