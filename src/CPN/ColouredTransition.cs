@@ -668,9 +668,9 @@ namespace PetriNetBase.CPN
         {
             var ret = new List<ColouredSingleToken>();
 
-            for (int tokenValueMax = colouredTokenType.MinValue; tokenValueMax <= colouredTokenType.MaxValue; tokenValueMax++)
+            for (int tokenValue = colouredTokenType.MinValue; tokenValue <= colouredTokenType.MaxValue; tokenValue++)
             {
-                ret.Add(new ColouredSingleToken(colouredTokenType, tokenValueMax));
+                ret.Add(new ColouredSingleToken(colouredTokenType, tokenValue));
             }
             return ret;
         }
@@ -873,7 +873,7 @@ namespace PetriNetBase.CPN
                 if (toolspecific_node["priority"] != null)
                     Priority = int.Parse(toolspecific_node["priority"].InnerText);
                 else
-                    Priority = 100;
+                    Priority = DEFAULT_PRIORITY;
 
 
                 // Must stay after the priority is read. Setting Distrib sets priority to -1, while
@@ -1192,7 +1192,7 @@ namespace PetriNetBase.CPN
                 {
                     if (priority < 0)
                         // reset to default priority
-                        priority = 100;
+                        priority = DEFAULT_PRIORITY;
                 }
             }
         }
