@@ -98,9 +98,9 @@ namespace PetriNetBase.CPN {
 
 			//The productsort tag describes the one listed types.
 			foreach (XmlNode node in xmlnode["productsort"].GetElementsByTagName("usersort")) {
-				ColouredSingleTokenType singledType = GetSingleTokenTypeByShortName(node.Attributes["declaration"].InnerText);
-				if (singledType != null) {
-					new_type.AddDimension(singledType);
+				ColouredSingleTokenType singleType = GetSingleTokenTypeByShortName(node.Attributes["declaration"].InnerText);
+				if (singleType != null) {
+					new_type.AddDimension(singleType);
 				}
 				else {
 					throw new NullReferenceException("Unknown variable.");

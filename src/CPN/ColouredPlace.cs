@@ -177,8 +177,7 @@ namespace PetriNetBase.CPN
 
         public ColouredPlace(PetriNet containingNet) : base(containingNet) 
         {
-            ColouredPlace place = this;
-            place.FillColor = VisualizeSettings.ColouredNodeDefaultColor;
+            FillColor = VisualizeSettings.ColouredNodeDefaultColor;
         }
 
         public ColouredPlace(PetriNet containingNet, XmlNode xmlnode) : base(containingNet, xmlnode) 
@@ -342,8 +341,7 @@ namespace PetriNetBase.CPN
                                 stFormat.Alignment = StringAlignment.Center;
                                 stFormat.LineAlignment = StringAlignment.Center;
 
-                                int tokenCountCopy = tokenCount;
-                                g.DrawString(tokenCountCopy.ToString(), font, solidBrush, rect, stFormat);
+                                g.DrawString(tokenCount.ToString(), font, solidBrush, rect, stFormat);
                             }
                         }
                     }
@@ -357,7 +355,7 @@ namespace PetriNetBase.CPN
             {
                 using (SolidBrush solidBrush = new SolidBrush(Color.Black))
                 {
-                    PointF point = (PointF) new Point(Coordinate.X + 12, Coordinate.Y - 12);
+                    PointF point = new Point(Coordinate.X + 12, Coordinate.Y - 12);
 
                     using (StringFormat drawFormat = new StringFormat()
                     {

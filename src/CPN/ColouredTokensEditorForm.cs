@@ -70,7 +70,6 @@ namespace PetriNetBase.CPN
             {
                 FillTokenTypeTokenList(place.TokenType);
                 cbTokenType.SelectedItem = place.TokenType;
-                ColouredDescartesTokenType selected = cbTokenType.SelectedItem as ColouredDescartesTokenType;
             }
 
             initialized = true;
@@ -113,8 +112,7 @@ namespace PetriNetBase.CPN
                 TokenDescriptor td = item as TokenDescriptor;
                 if(td != null)
                 {
-                    var tokenDescriptor = td.Token;
-                    place.AddInitialToken(tokenDescriptor);
+                    place.AddInitialToken(td.Token);
                 }
             }
             FillTokensInPlaceList();

@@ -16,9 +16,9 @@ namespace PetriNetBase.CPN.Binding {
         /// <summary>
         /// Add value bound to token to current binding.
         /// </summary>
-        /// <param name="vvp"></param>
-        public void AddValueTokenPair(ValueTokenPair vvp) {
-            bindings.Add(vvp);
+        /// <param name="pair"></param>
+        public void AddValueTokenPair(ValueTokenPair pair) {
+            bindings.Add(pair);
         }
 
         /// <summary>
