@@ -25,7 +25,7 @@ namespace PetriNetBase
         {
             // New transitions start as immediate with the default priority; a distribution
             // assigned later switches the priority to -1.
-            priority = 100;
+            priority = DEFAULT_PRIORITY;
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace PetriNetBase
                     }
                     else
                     {
-                        this.Priority = 100;
+                        this.Priority = DEFAULT_PRIORITY;
                     }
                     if (toolnode["condition"] != null)
                     {
@@ -220,26 +220,26 @@ namespace PetriNetBase
                 {
                     // Parallel output edges to the same place are summed the same way before the
                     // capacity check.
-                    Dictionary<Place, int> secondoutput = new Dictionary<Place, int>();
+                    Dictionary<Place, int> outputplaces = new Dictionary<Place, int>();
 
                     foreach (Edge oe in this.OutputEdges)
                     {
                         if (oe.Inhibitor == false)
                         {
                             Place p = oe.Target as Place;
-                            if (secondoutput.ContainsKey(p))
+                            if (outputplaces.ContainsKey(p))
                             {
                                 int c = 0;
-                                secondoutput.TryGetValue(p, out c);
-                                secondoutput.Remove(p);
-                                secondoutput.Add(p, c + oe.Weight);
+                                outputplaces.TryGetValue(p, out c);
+                                outputplaces.Remove(p);
+                                outputplaces.Add(p, c + oe.Weight);
                                 continue;
                             }
-                            secondoutput.Add(p, oe.Weight);
+                            outputplaces.Add(p, oe.Weight);
                         }
                     }
 
-                    foreach (KeyValuePair<Place, int> kvp in secondoutput)
+                    foreach (KeyValuePair<Place, int> kvp in outputplaces)
                     {
                         if (kvp.Key.Capacity.IsUnlimited)
                             continue;
@@ -366,7 +366,7 @@ namespace PetriNetBase
                     // zmena z timed na immediate
                     if (priority < 0)
                     {
-                        priority = 100;
+                        priority = DEFAULT_PRIORITY;
                     }
                 }
             }
