@@ -816,7 +816,7 @@ namespace PetriNetBase
             subnetplace.NameVisible = false;
             
 
-            coarseTransition.AttachedNet.AddPlace((Place)subnetplace);
+            coarseTransition.AttachedNet.AddPlace(subnetplace);
 
             parentPlace.AddChildReference(subnetplace);
             

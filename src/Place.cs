@@ -32,7 +32,7 @@ namespace PetriNetBase
         /// one.
         /// </summary>
         protected Place(PetriNet containingNet, Place referenceParent)
-            : base(containingNet, (Place)referenceParent)
+            : base(containingNet, referenceParent)
         {
             capacity = new CapacityInt();
             tokenCount = referenceParent.TokenCount;
@@ -106,7 +106,7 @@ namespace PetriNetBase
         /// </summary>
         public void CopyAttributesFromOtherPlace(Place p)
         {
-            CopyAttributesFromOtherNode((Node)p);
+            CopyAttributesFromOtherNode(p);
             Capacity = p.capacity;
             if (this.ReferenceParent == p)
             {
@@ -344,8 +344,7 @@ namespace PetriNetBase
                     StringFormat stringFormat = new StringFormat();
                     stringFormat.Alignment = StringAlignment.Center;
                     stringFormat.LineAlignment = StringAlignment.Center;
-                    int tokenCount_ = appMode == AppMode.DesignMode ? initialTokenCount : this.tokenCount;
-                    g.DrawString(tokenCount_.ToString(), font, brush, rect, stringFormat);
+                    g.DrawString(tokenCount.ToString(), font, brush, rect, stringFormat);
                     stringFormat.Dispose();
                     brush.Dispose();
                     font.Dispose();
@@ -522,23 +521,23 @@ namespace PetriNetBase
 
         #endregion
         /// <summary>
-        /// An edge starting here sets mekiveszik and an edge ending here sets mebesul. A self-loop
+        /// An edge starting here sets hasOutput and an edge ending here sets hasInput. A self-loop
         /// counts only as starting here because of the else. VisualEdge must be set.
         /// </summary>
         public void RefreshVisualEdgeDirection()
         {
-            bool mebesul = false;
-            bool mekiveszik = false;
+            bool hasInput = false;
+            bool hasOutput = false;
             
              foreach (Element element in this.ContainingNet.Elements)
                    if ((element is Edge))
             {
                 if ((element as Edge).Source == this)
-                    mekiveszik = true;
+                    hasOutput = true;
                 else if ((element as Edge).Target == this)
-                    mebesul = true;
+                    hasInput = true;
             }
-            this.VisualEdge.SetDirection(mebesul, mekiveszik);
+            this.VisualEdge.SetDirection(hasInput, hasOutput);
         }
 
         #region KILL

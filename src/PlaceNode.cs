@@ -29,7 +29,7 @@ namespace PetriNetBase
         {
         }
         protected PlaceNode(PetriNet containingNet, Place referenceParent)
-            : base(containingNet, (Node)referenceParent)
+            : base(containingNet, referenceParent)
         {
         }
         public PlaceNode(PetriNet containingNet, XmlNode xmlnode)
