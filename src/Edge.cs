@@ -439,14 +439,14 @@ namespace PetriNetBase
                 {
                     // The weight label sits at the middle of the first segment. Weight 1 is
                     // implicit and gets no label.
-                    PointF centerMassage = GeometryHelper.HalfOfSection(linePoints[0], linePoints[1]);
+                    PointF weightCenter = GeometryHelper.HalfOfSection(linePoints[0], linePoints[1]);
                     using (StringFormat stringFormat = new StringFormat())
                     {
                         stringFormat.Alignment = StringAlignment.Center;
                         stringFormat.LineAlignment = StringAlignment.Center;
 
-                        g.FillRectangle(backBrush, centerMassage.X - 9, centerMassage.Y - 5, 18, 10);
-                        g.DrawString(this.Weight.ToString(), font, brush, centerMassage, stringFormat);
+                        g.FillRectangle(backBrush, weightCenter.X - 9, weightCenter.Y - 5, 18, 10);
+                        g.DrawString(this.Weight.ToString(), font, brush, weightCenter, stringFormat);
                     }
                 }
             }

@@ -55,7 +55,7 @@ namespace PetriNetBase
         // These are kept over the whole scan, so priorities are compared across the hierarchy: root
         // transitions at 2, 2 and a subnet transition at 5 set HasPriority.
         private int firstPriority = 0;
-        private bool set = false;
+        private bool firstPrioritySet = false;
 
         private void SetOnNet(PetriNet pn)
         {
@@ -75,10 +75,10 @@ namespace PetriNetBase
                     if (t.IsTimed)
                         HasTimedTransition = true;
 
-                    if (!set)
+                    if (!firstPrioritySet)
                     {
                         firstPriority = t.Priority;
-                        set = true;
+                        firstPrioritySet = true;
                     }
                     else if (t.Priority!=firstPriority)
                         HasPriority = true;

@@ -144,8 +144,8 @@ namespace PetriNetBase
             else
                 lineColor = Color.Black;
                         
-            SolidBrush selectionBr = new SolidBrush(lineColor);
-            Pen pen = new Pen(selectionBr, 1);
+            SolidBrush lineBrush = new SolidBrush(lineColor);
+            Pen pen = new Pen(lineBrush, 1);
             pen.DashPattern = new float[] { 4, 3 };
 
             // With fewer than two points the loop draws nothing, and no handles are drawn either.
@@ -176,7 +176,7 @@ namespace PetriNetBase
 
             if (Selected)
             {
-                SolidBrush pointSelectionBr = new SolidBrush(Color.White);
+                SolidBrush pointFillBrush = new SolidBrush(Color.White);
                 SolidBrush pointSelectionBrush = new SolidBrush(lineColor);
                 Pen pointSelectionPen = new Pen(pointSelectionBrush);
                 // Handles are drawn only on the inner bend points, not on the two end points; each
@@ -185,13 +185,13 @@ namespace PetriNetBase
                 for (int i = 1; i < drawPoints.Count - 1; i++)
                 {
                     Point p = new Point(drawPoints[i].X, drawPoints[i].Y);
-                    g.FillRectangle(pointSelectionBr, p.X - 4, p.Y - 4, 8, 8);
+                    g.FillRectangle(pointFillBrush, p.X - 4, p.Y - 4, 8, 8);
                     g.DrawRectangle(pointSelectionPen, p.X - 4, p.Y - 4, 8, 8);
                 }
 
                 pointSelectionPen.Dispose();
                 pointSelectionBrush.Dispose();
-                pointSelectionBr.Dispose();
+                pointFillBrush.Dispose();
             }
            
             // Clearing is harmless as long as GetPointsForDrawing hands out a fresh list each
@@ -199,7 +199,7 @@ namespace PetriNetBase
             drawPoints.Clear();
 
             pen.Dispose();
-            selectionBr.Dispose();
+            lineBrush.Dispose();
         }
 
         public override void Kill()

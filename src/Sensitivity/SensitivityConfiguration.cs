@@ -40,7 +40,7 @@ namespace PetriNetBase.Sensitivity
                 return false;
 
             //Check each variable
-            foreach (var var in ParameterValues)
+            foreach (var binding in ParameterValues)
             {
                 double otherValue = 0.0;
 
@@ -48,7 +48,7 @@ namespace PetriNetBase.Sensitivity
                 // equal.
                 try
                 {
-                    otherValue = other[var.ParameterName];
+                    otherValue = other[binding.ParameterName];
                 }
                 catch(Exception)
                 {
@@ -56,7 +56,7 @@ namespace PetriNetBase.Sensitivity
                 }
 
                 //We have to check for exact equality to prevent false positives when clicking on new configurations
-                if (Math.Abs(otherValue - var.ParameterValue) > 0.00000000000000000001) 
+                if (Math.Abs(otherValue - binding.ParameterValue) > 0.00000000000000000001) 
                     return false;
             }
 
